@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+public class CamRotate : MonoBehaviour
+{
+
+    public GameObject _Limos;
+    Transform Target;
+
+    void Start()
+    {
+        // The target child index comes from the saved "Auto" value, so the child order must match
+        // that saved value.
+        Target = _Limos.transform.GetChild(PlayerPrefs.GetInt("Auto")).transform;
+    }
+
+    void Update()
+    {
+
+        transform.LookAt(Target);
+        // Moving sideways while always facing the target makes the camera orbit it at about one
+        // unit per second.
+        transform.Translate(Vector3.right * Time.deltaTime);
+
+
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class GameoverAnimals : MonoBehaviour {
+
+    public GameObject GameOver;
+    // Use this for initialization
+    void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+    private void OnTriggerEnter(Collider Obj)
+    {
+        if (Obj.gameObject.CompareTag("Player"))
+        {
+            print("Gameoverrrr");
+            GameOver.SetActive(true);
+            // Find only sees active objects, so an inactive or missing "RCCCanvas" throws here.
+            GameObject.Find("RCCCanvas").SetActive(false);
+           // Audio stays paused until this is set back to false.
+           AudioListener.pause = true;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Lays a skidmark under this object, chaining each mark to the previous one through LastIndex; -1
+/// starts a new chain.
+/// </summary>
+public class SkidTrail : MonoBehaviour
+{
+    public Vector3 offset;
+
+    RCC_Skidmarks tredmarks;
+    Vector3 LastPosition;
+    int LastIndex;
+
+    void Start()
+    {
+        tredmarks = FindObjectOfType(typeof(RCC_Skidmarks)) as RCC_Skidmarks;
+
+        RaycastHit hit;
+
+        if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f))
+            LastPosition = hit.point;
+
+        LastIndex = tredmarks.AddSkidMark(hit.point, hit.normal, 1f, -1);
+    }
+
+    void Update()
+    {
+        RaycastHit hit;
+
+        // LastPosition only advances after moving more than 0.25 units, but a mark is still added
+        // every frame.
+        if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f) && Vector3.Distance(hit.point, LastPosition) > 0.25f)
+            LastPosition = hit.point;
+
+        LastIndex = tredmarks.AddSkidMark(hit.point + transform.position + offset, hit.normal, 1f, LastIndex);
+    }
+}
