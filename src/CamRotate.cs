@@ -9,9 +9,9 @@ public class CamRotate : MonoBehaviour
 
     void Start()
     {
-        // The target child index comes from the saved "Auto" value, so the child order must match
-        // that saved value.
-        Target = _Limos.transform.GetChild(PlayerPrefs.GetInt("Auto")).transform;
+        // The target child index is the saved "Active Helicopter", so the child order must match
+        // the menu's vehicle order.
+        Target = _Limos.transform.GetChild(PlayerPrefs.GetInt("Active Helicopter")).transform;
     }
 
     void Update()

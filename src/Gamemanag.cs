@@ -45,7 +45,7 @@ public class Gamemanag : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		
+		loadGameData();
 	}
 	// Update is called once per frame
 	void Update () 

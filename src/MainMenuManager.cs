@@ -146,7 +146,7 @@ public class MainMenuManager : MonoBehaviour {
         maincamera.SetActive(true);
         _heliSelection.TransitionTo(0.1f);
         _mainScene.SetActive(false);
-        _levelSelectionScene.SetActive(true);
+        _heliSelectionScene.SetActive(true);
        
         // Saves the browsed vehicle so later code reading "Active Helicopter" sees the current
         // choice.
@@ -189,8 +189,7 @@ public class MainMenuManager : MonoBehaviour {
             Adsbool = true;
         }
         
-        // Moves forward only from index 0 to index 1. localSelectionStatusCheck then hides Next
-        // only at index 2, so the button stays visible at 1 and does nothing.
+        // Moves forward only from index 0 to index 1, the last vehicle, where Next is hidden.
         if (_localSelectionNumber < 1) {
             _helicopterContainer.transform.GetChild(_localSelectionNumber).gameObject.SetActive(false);
             _localSelectionNumber++;
@@ -219,8 +218,7 @@ public class MainMenuManager : MonoBehaviour {
         if (_locallevelSelectionNumber < 3)
         {
             _locallevelSelectionNumber++;
-            // Levels from the previous page are not hidden here. displayLevels only activates
-            // children, so visited pages accumulate.
+            // displayLevels hides the previous page's levels before it shows this page's.
             _levelSelectionBackground.sprite = _levelsBackgroundSprite[_locallevelSelectionNumber];
         }
         _levelSelectionNext.SetActive((_locallevelSelectionNumber >= 3) ? false : true);
@@ -242,7 +240,7 @@ public class MainMenuManager : MonoBehaviour {
         _levelSelectionNext.SetActive((_locallevelSelectionNumber == 3) ? false : true);
     }
     void displayLevels () {
-        
+        hideLevels();
         // Each page shows three levels. Page 1 gives total 6 and first 3, so children 3 to 5 are
         // shown.
         int localtempTotalNumber = 3 * (_locallevelSelectionNumber + 1);
@@ -307,7 +305,7 @@ public class MainMenuManager : MonoBehaviour {
     }
     void localSelectionStatusCheck() {
         _previousButton.SetActive((_localSelectionNumber == 0) ? false : true);
-        _nextButton.SetActive((_localSelectionNumber == 2) ? false : true);
+        _nextButton.SetActive((_localSelectionNumber == 1) ? false : true);
     }
     void getLockedLevels() {
         // The loop body is empty, so this reads the unlocked count and has no other effect.

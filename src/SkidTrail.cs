@@ -33,6 +33,6 @@ public class SkidTrail : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f) && Vector3.Distance(hit.point, LastPosition) > 0.25f)
             LastPosition = hit.point;
 
-        LastIndex = tredmarks.AddSkidMark(hit.point + transform.position + offset, hit.normal, 1f, LastIndex);
+        LastIndex = tredmarks.AddSkidMark(hit.point + offset, hit.normal, 1f, LastIndex);
     }
 }

@@ -75,6 +75,7 @@ namespace UnityEngine
         public bool CompareTag(string t) { return tag == t; }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T AddComponent<T>() where T : Component, new()
         {
