@@ -264,7 +264,7 @@ public static class Scenes
         GameObject g = Obj(name, parent);
         g.tag = tag;
         Add<BoxCollider>(g);
-        if (tag != "Player" && tag != "Untagged") Add<bl_MiniMapItem>(g);
+        if (tag != "Player") Add<bl_MiniMapItem>(g);
         return g;
     }
 
