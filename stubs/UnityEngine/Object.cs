@@ -152,7 +152,7 @@ namespace UnityEngine
 
         public static void print(object message) { Console.WriteLine(message); }
 
-        public void StartCoroutine(IEnumerator routine) { Runtime.StartCoroutine(this, routine); }
+        public void StartCoroutine(IEnumerator routine) { Runtime.Resume(this, routine); }
     }
 
     public class Transform : Component

@@ -111,19 +111,14 @@ namespace UnityEngine
             if (!destroys.TryGetValue(obj, out float was) || at < was) destroys[obj] = at;
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            Resume(owner, routine);
-        }
-
-        static void Resume(MonoBehaviour owner, IEnumerator routine)
+        // Runs a coroutine to its next yield; null resumes it in the next frame.
+        internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
             try
             {
                 if (!routine.MoveNext()) return;
             }
             catch (Exception e) { Console.WriteLine("Error in coroutine of " + owner.GetType().Name + ": " + e.Message); return; }
-            // yield return null resumes in the next frame.
             float wait = routine.Current is WaitForSeconds w ? w.seconds : 0.001f;
             routines.Add((owner, routine, Time.time + wait));
         }
