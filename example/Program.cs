@@ -163,9 +163,8 @@ public static class Program
             if (c is Text text) notes.Add("\"" + text.text + "\"");
             if (c is Image image) notes.Add("image " + (image.sprite ? image.sprite.name : "none") + " fill " + Number(image.fillAmount));
             if (c is Button button && !button.interactable) notes.Add("not interactable");
-            if (c is Behaviour behaviour && !behaviour.enabled) notes.Add(c.GetType().Name + " off");
-            if (c is Collider collider && !collider.enabled) notes.Add(c.GetType().Name + " off");
-            if (c is Renderer renderer && !renderer.enabled) notes.Add(c.GetType().Name + " off");
+            if (c is Behaviour behaviour && !behaviour.enabled || c is Collider collider && !collider.enabled || c is Renderer renderer && !renderer.enabled)
+                notes.Add(c.GetType().Name + " off");
             if (c is Renderer r && r.material.mainTexture) notes.Add("texture " + r.material.mainTexture.name);
             if (c is Animation animation && animation.playing != null) notes.Add("plays " + animation.playing);
         }

@@ -100,6 +100,7 @@ namespace UnityEngine
 
         static void Set(string key, object value)
         {
+            if (values.TryGetValue(key, out object was) && was.Equals(value)) return;
             values[key] = value;
             File.WriteAllLines(FileName, values.Select(v => v.Key + "\t" + (v.Value is int ? "int" : v.Value is float ? "float" : "string")
                 + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));

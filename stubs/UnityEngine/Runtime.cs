@@ -49,7 +49,7 @@ namespace UnityEngine
             return new[] { g }.Concat(g.transform.children.ToList().SelectMany(c => Tree(c.gameObject)));
         }
 
-        static IEnumerable<MonoBehaviour> ActiveScripts()
+        static List<MonoBehaviour> ActiveScripts()
         {
             return ActiveObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         }
@@ -129,7 +129,7 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
-            List<MonoBehaviour> scripts = ActiveScripts().ToList();
+            List<MonoBehaviour> scripts = ActiveScripts();
             foreach (MonoBehaviour s in scripts.Where(Runs).Where(s => !s.started))
             {
                 s.started = true;
