@@ -77,6 +77,7 @@ public static class Program
                 break;
             case "show/1":
                 foreach (GameObject g in Runtime.Roots.Where(g => g.activeInHierarchy)) Show(g, 0);
+                Console.WriteLine("Audio listener: volume " + Number(AudioListener.volume) + (AudioListener.pause ? ", paused" : ""));
                 break;
             case "show/2":
                 GameObject shown = Shown(w[1], g => true);
@@ -167,7 +168,12 @@ public static class Program
                 notes.Add(c.GetType().Name + " off");
             if (c is Renderer r && r.material.mainTexture) notes.Add("texture " + r.material.mainTexture.name);
             if (c is Animation animation && animation.playing != null) notes.Add("plays " + animation.playing);
+            if (c is RCC_Skidmarks skidmarks && skidmarks.marks.Count > 0)
+                notes.Add(skidmarks.marks.Count + " marks, last at " + skidmarks.marks[skidmarks.marks.Count - 1].position);
         }
+        Vector3 p = g.transform.position, e = g.transform.localEulerAngles;
+        if (p.x != 0f || p.y != 0f || p.z != 0f) notes.Add("at " + p);
+        if (e.x != 0f || e.y != 0f || e.z != 0f) notes.Add("turned " + e);
         Vector3 s = g.transform.localScale;
         if (s.x != 1f || s.y != 1f || s.z != 1f) notes.Add("scale " + s);
         Console.WriteLine(new string(' ', 2 * depth) + g.name + (notes.Count > 0 ? ": " + string.Join(", ", notes) : ""));

@@ -190,7 +190,8 @@ namespace UnityEngine
             set { eulerAngles = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
         }
 
-        static float Wrap(float angle) { angle %= 360f; return angle < 0 ? angle + 360f : angle; }
+        // Within [0, 360); a -0 turns into 0.
+        static float Wrap(float angle) { angle %= 360f; return angle < 0 ? angle + 360f : angle == 0f ? 0f : angle; }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
