@@ -171,14 +171,18 @@ public static class Program
             if (c is RCC_Skidmarks skidmarks && skidmarks.marks.Count > 0)
                 notes.Add(skidmarks.marks.Count + " marks, last at " + skidmarks.marks[skidmarks.marks.Count - 1].position);
         }
-        Vector3 p = g.transform.position, e = g.transform.localEulerAngles;
-        if (p.x != 0f || p.y != 0f || p.z != 0f) notes.Add("at " + p);
-        if (e.x != 0f || e.y != 0f || e.z != 0f) notes.Add("turned " + e);
-        Vector3 s = g.transform.localScale;
-        if (s.x != 1f || s.y != 1f || s.z != 1f) notes.Add("scale " + s);
+        Note(notes, "at", g.transform.position, 0f);
+        Note(notes, "turned", g.transform.localEulerAngles, 0f);
+        Note(notes, "scale", g.transform.localScale, 1f);
         Console.WriteLine(new string(' ', 2 * depth) + g.name + (notes.Count > 0 ? ": " + string.Join(", ", notes) : ""));
         for (int i = 0; i < g.transform.childCount; i++)
             if (g.transform.GetChild(i).gameObject.activeSelf) Show(g.transform.GetChild(i).gameObject, depth + 1);
+    }
+
+    // Notes the vector unless all three of its parts are the plain value.
+    static void Note(List<string> notes, string label, Vector3 v, float plain)
+    {
+        if (v.x != plain || v.y != plain || v.z != plain) notes.Add(label + " " + v);
     }
 
     static string Number(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
