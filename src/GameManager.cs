@@ -90,7 +90,8 @@ public class GameManager : MonoBehaviour
 	
 			if(istime)
 			{
-				time_1 -= Time.deltaTime;
+				// Stops at zero, so the time shown after it runs out is "00 : 00".
+				time_1 = Mathf.Max(time_1 - Time.deltaTime, 0);
 		
 				// For example, 125.4 seconds left gives 2 minutes and 5 seconds, shown as "02 : 05
 				// ".

@@ -21,8 +21,14 @@ public class GameoverAnimals : MonoBehaviour {
             GameOver.SetActive(true);
             // Find only sees active objects, so an inactive or missing "RCCCanvas" throws here.
             GameObject.Find("RCCCanvas").SetActive(false);
-           // Audio stays paused until this is set back to false.
+           // Audio stays paused until OnDestroy sets it back when the scene goes.
            AudioListener.pause = true;
         }
+    }
+
+    // The pause outlives the scene, so leaving it restores what the "Sound" setting says.
+    void OnDestroy()
+    {
+        AudioListener.pause = PlayerPrefs.GetInt("Sound", 1) == 0;
     }
 }

@@ -292,8 +292,8 @@ public class Objects_Handle : MonoBehaviour
                 timebar.SetActive(false);
             }
 
-            // Each stay resets the 100 s destroy timer, and the trigger is removed 100 s after the
-            // first call.
+            // The patch is removed 100 s after the first call; later calls don't put it off, so the
+            // bar fills across the field's patches.
             Destroy(Obj.gameObject, 100);
         }
 
@@ -400,14 +400,14 @@ public class Objects_Handle : MonoBehaviour
                 Destroy(Obj.gameObject, 1);
             }
 
-            // This is outside the bar checks, so the event is logged on every physics step spent
-            // in the trigger, not just once at the end.
+            // Logged once, on the stay that completes the stage (the first coinadd).
             Dictionary<string, object> param = null;
             
                 param = new Dictionary<string, object>();
                 param.Add(AppEventParameterName.Description, "Task Complete' User Done the task in Given Time");
           
-            FB.LogAppEvent("fb_mobile_level_achieved", null, param);
+            if (coinadd == 1)
+                FB.LogAppEvent("fb_mobile_level_achieved", null, param);
             
         }
 
@@ -456,7 +456,8 @@ public class Objects_Handle : MonoBehaviour
             param = new Dictionary<string, object>();
             param.Add(AppEventParameterName.Description, "Task Complete' User Done the task in Given Time");
 
-            FB.LogAppEvent("fb_mobile_level_achieved", null, param);
+            if (coinadd == 1)
+                FB.LogAppEvent("fb_mobile_level_achieved", null, param);
 
         }
         // The market ends the level. The saved stage is reset to "false" and the objective flag to

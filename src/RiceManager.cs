@@ -70,7 +70,8 @@ public class RiceManager : MonoBehaviour
         if (istime)
         {
 
-            time_1 -= Time.deltaTime;
+            // Stops at zero, so the time shown after it runs out is "00 : 00".
+            time_1 = Mathf.Max(time_1 - Time.deltaTime, 0);
             // Splits the seconds left into minutes and seconds: 125.7 gives "02 : 05".
             int n = Mathf.FloorToInt(time_1 / 60);
             int o = Mathf.FloorToInt(time_1 - n * 60);

@@ -424,8 +424,8 @@ public class RiceObjectHandle : MonoBehaviour
                 timebar.SetActive(false);
 
             }
-            // The field trigger is destroyed after 100 seconds and the timer restarts on every
-            // stay frame.
+            // The field trigger is destroyed 100 seconds after the first stay frame; later calls
+            // don't put it off.
             Destroy(Obj.gameObject, 100);
 
 
@@ -576,11 +576,11 @@ public class RiceObjectHandle : MonoBehaviour
 
             }
 
-            // This event is logged on every stay frame inside the trigger, not only when the stage
-            // completes.
+            // Logged once, on the stay that completes the stage (the first coinadd).
             Dictionary<string, object> Params = new Dictionary<string, object>();
             Params.Add("fb_description", "Task Complete' User Done the task in Given Time");
-            FB.LogAppEvent("fb_mobile_level_achieved", null, Params);
+            if (coinadd == 1)
+                FB.LogAppEvent("fb_mobile_level_achieved", null, Params);
         }
 
 
@@ -642,7 +642,8 @@ public class RiceObjectHandle : MonoBehaviour
             }
             Dictionary<string, object> Params = new Dictionary<string, object>();
             Params.Add("fb_description", "Task Complete' User Done the task in Given Time");
-            FB.LogAppEvent("fb_mobile_level_achieved", null, Params);
+            if (coinadd == 1)
+                FB.LogAppEvent("fb_mobile_level_achieved", null, Params);
         }
 
 

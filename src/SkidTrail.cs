@@ -21,7 +21,8 @@ public class SkidTrail : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f))
             LastPosition = hit.point;
 
-        LastIndex = tredmarks.AddSkidMark(hit.point, hit.normal, 1f, -1);
+        // Over empty space the ray misses: no mark is laid, and -1 starts a new chain at the next hit.
+        LastIndex = hit.collider ? tredmarks.AddSkidMark(hit.point, hit.normal, 1f, -1) : -1;
     }
 
     void Update()
@@ -33,6 +34,6 @@ public class SkidTrail : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f) && Vector3.Distance(hit.point, LastPosition) > 0.25f)
             LastPosition = hit.point;
 
-        LastIndex = tredmarks.AddSkidMark(hit.point + offset, hit.normal, 1f, LastIndex);
+        LastIndex = hit.collider ? tredmarks.AddSkidMark(hit.point + offset, hit.normal, 1f, LastIndex) : -1;
     }
 }

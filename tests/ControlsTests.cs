@@ -79,5 +79,7 @@ public class ControlsTests
         Assert.True(!Shown("Game Over") && Shown("RCCCanvas") && !AudioListener.pause);
         Do("touch Player \"Stray Cow\"");
         Assert.True(Shown("Game Over") && !Shown("RCCCanvas") && AudioListener.pause);
+        Do("tap Go\ntap Pause\ntap Home");
+        Assert.True(Shown("Main") && !AudioListener.pause);
     }
 }

@@ -40,6 +40,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
     }
 

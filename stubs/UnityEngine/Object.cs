@@ -124,6 +124,7 @@ namespace UnityEngine
         internal void MarkDestroyed()
         {
             destroyed = true;
+            foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().Where(s => s.awake)) Runtime.Send(script, "OnDestroy", null);
             foreach (Transform child in transform.children) child.gameObject.MarkDestroyed();
         }
     }
