@@ -7,7 +7,7 @@ using Facebook.Unity;
 public class GameManager : MonoBehaviour
 {
 	
-	private int ClickAdd;
+	private int timeUpFrames;
 	public GameObject[] Vehicles;
 	public GameObject[] Btns;
 	public GameObject[] RollingVehicles;
@@ -104,9 +104,9 @@ public class GameManager : MonoBehaviour
 					// Counts frames at or below zero. Only the first one shows the fail panel, the
 					// ad and the analytics event, even though Update keeps running while istime
 					// stays true.
-					ClickAdd++;
+					timeUpFrames++;
 					print ("fail");
-						if(ClickAdd ==1)
+						if(timeUpFrames ==1)
 					{
 						
 					print ("fail");
@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour
 	{
 		AdmobManager.Instance.ShowAdMobInterstitial();
 		// Reloading the scene rebuilds this component, so time_1 starts again from its set value
-		// and ClickAdd from zero.
+		// and timeUpFrames from zero.
 		Application.LoadLevel(Application.loadedLevel);  
 
 	}

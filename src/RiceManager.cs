@@ -8,7 +8,7 @@ public class RiceManager : MonoBehaviour
 {
     public GameObject[] Vehicles, Btns, RollingVehicles, MiniMap, Objectives;
     public GameObject PausePanel, fail, Fields, PauseBtn, Rcccanvas, MobileStick, cows;
-    int a;
+    int timeUpFrames;
     public float time_1 = 180f;
     public Text TimeText;
     public bool istime;
@@ -73,17 +73,17 @@ public class RiceManager : MonoBehaviour
             // Stops at zero, so the time shown after it runs out is "00 : 00".
             time_1 = Mathf.Max(time_1 - Time.deltaTime, 0);
             // Splits the seconds left into minutes and seconds: 125.7 gives "02 : 05".
-            int n = Mathf.FloorToInt(time_1 / 60);
-            int o = Mathf.FloorToInt(time_1 - n * 60);
+            int minutes = Mathf.FloorToInt(time_1 / 60);
+            int seconds = Mathf.FloorToInt(time_1 - minutes * 60);
 
-            TimeText.text = string.Format("{0:00} : {1:00} ", n, o);
-            // Stays true on every frame once time runs out. The counter a makes the fail panel and
-            // ad show only once.
+            TimeText.text = string.Format("{0:00} : {1:00} ", minutes, seconds);
+            // Stays true on every frame once time runs out. The counter timeUpFrames makes the fail
+            // panel and ad show only once.
             if (time_1 <= 0)
             {
-                a++;
+                timeUpFrames++;
                 print("fail");
-                if (a == 1)
+                if (timeUpFrames == 1)
                 {
                     print("fail");
                     fail.SetActive(true);
@@ -101,7 +101,7 @@ public class RiceManager : MonoBehaviour
     /// </summary>
     public void DisableObject()
     {
-        if ((bool)GameObject.Find("Spray Van") || (bool)GameObject.Find("Harvester") || (bool)GameObject.Find("Tractor_1"))
+        if (GameObject.Find("Spray Van") || GameObject.Find("Harvester") || GameObject.Find("Tractor_1"))
         {
             GameObject.Find("RCCCanvas").GetComponent<Canvas>().enabled = true;
             MobileStick.SetActive(false);
