@@ -16,7 +16,7 @@ public class Objects_Handle : MonoBehaviour
     public GameObject ProgressBar, TaskDone, Rolls, WinPanel, Pausebtn, timebar, cows,
          thirdperson, thirdperson2, camera1, camera2, camera3, Joystick, seedingMan, RiceSack;
     bool bar;
-    int a, coinadd;
+    int taskCount, coinadd;
 
     public Texture[] textures;
     public Renderer rend1, rend2;
@@ -36,10 +36,10 @@ public class Objects_Handle : MonoBehaviour
     void Start()
     {
         anim=GetComponent<Animation>();
-        // a starts at 0 on every load, so this branch always runs. "Obj" is set to "false" when
-        // the first field is done and back to "true" at the market, which hides or shows the first
-        // objective.
-        if(a>=0)
+        // taskCount starts at 0 on every load, so this branch always runs. "Obj" is set to "false"
+        // when the first field is done and back to "true" at the market, which hides or shows the
+        // first objective.
+        if(taskCount>=0)
         {
             if(PlayerPrefs.GetString("Obj")=="false")
             {
@@ -271,7 +271,7 @@ public class Objects_Handle : MonoBehaviour
                 rend1.material.mainTexture = textures[0];
                 PlayerPrefs.SetString("Field", "Wheat");
                 PlayerPrefs.SetString("Obj","false");
-                a++;
+                taskCount++;
                 FieldSkid[0].GetComponent<TrailRenderer>().enabled = false;
                 FieldSkid[1].GetComponent<TrailRenderer>().enabled = false;
                 FieldSkid[0].SetActive(false);

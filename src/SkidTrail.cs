@@ -8,13 +8,13 @@ public class SkidTrail : MonoBehaviour
 {
     public Vector3 offset;
 
-    RCC_Skidmarks tredmarks;
+    RCC_Skidmarks skidmarks;
     Vector3 LastPosition;
     int LastIndex;
 
     void Start()
     {
-        tredmarks = FindObjectOfType(typeof(RCC_Skidmarks)) as RCC_Skidmarks;
+        skidmarks = FindObjectOfType<RCC_Skidmarks>();
 
         RaycastHit hit;
 
@@ -22,7 +22,7 @@ public class SkidTrail : MonoBehaviour
             LastPosition = hit.point;
 
         // Over empty space the ray misses: no mark is laid, and -1 starts a new chain at the next hit.
-        LastIndex = hit.collider ? tredmarks.AddSkidMark(hit.point, hit.normal, 1f, -1) : -1;
+        LastIndex = hit.collider ? skidmarks.AddSkidMark(hit.point, hit.normal, 1f, -1) : -1;
     }
 
     void Update()
@@ -34,6 +34,6 @@ public class SkidTrail : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100.0f) && Vector3.Distance(hit.point, LastPosition) > 0.25f)
             LastPosition = hit.point;
 
-        LastIndex = hit.collider ? tredmarks.AddSkidMark(hit.point + offset, hit.normal, 1f, LastIndex) : -1;
+        LastIndex = hit.collider ? skidmarks.AddSkidMark(hit.point + offset, hit.normal, 1f, LastIndex) : -1;
     }
 }
