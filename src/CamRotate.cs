@@ -11,7 +11,7 @@ public class CamRotate : MonoBehaviour
     {
         // The target child index is the saved "Active Helicopter", so the child order must match
         // the menu's vehicle order.
-        Target = _Limos.transform.GetChild(PlayerPrefs.GetInt("Active Helicopter")).transform;
+        Target = _Limos.transform.GetChild(PlayerPrefs.GetInt("Active Helicopter"));
     }
 
     void Update()

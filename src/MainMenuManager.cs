@@ -132,7 +132,7 @@ public class MainMenuManager : MonoBehaviour {
         _currentCashText.text = "$" + PlayerPrefs.GetInt("Cash", 0).ToString();
         // Assumes the container children are all inactive in the scene and only the saved index is
         // shown. A saved index beyond the child count throws here.
-        _helicopterContainer.transform.GetChild(PlayerPrefs.GetInt("Active Helicopter", 0)).gameObject.SetActive(true);
+        _helicopterContainer.GetChild(PlayerPrefs.GetInt("Active Helicopter", 0)).gameObject.SetActive(true);
         _localSelectionNumber = PlayerPrefs.GetInt("Active Helicopter", 0);
         localLockStatusCheck();
         localSelectionStatusCheck();
@@ -191,9 +191,9 @@ public class MainMenuManager : MonoBehaviour {
         
         // Moves forward only from index 0 to index 1, the last vehicle, where Next is hidden.
         if (_localSelectionNumber < 1) {
-            _helicopterContainer.transform.GetChild(_localSelectionNumber).gameObject.SetActive(false);
+            _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(false);
             _localSelectionNumber++;
-            _helicopterContainer.transform.GetChild(_localSelectionNumber).gameObject.SetActive(true);
+            _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(true);
         }
         _nextButton.SetActive((_localSelectionNumber >= 1) ? false : true);
         localSelectionStatusCheck();
@@ -202,9 +202,9 @@ public class MainMenuManager : MonoBehaviour {
     public void OnPreviousHelicopter() {
         _localAudioSource.PlayOneShot(_onClickSound);
         if (_localSelectionNumber > 0) {
-            _helicopterContainer.transform.GetChild(_localSelectionNumber).gameObject.SetActive(false);
+            _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(false);
             _localSelectionNumber--;
-            _helicopterContainer.transform.GetChild(_localSelectionNumber).gameObject.SetActive(true);
+            _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(true);
         }
         _previousButton.SetActive((_localSelectionNumber <= 0) ? false : true);
         localSelectionStatusCheck();

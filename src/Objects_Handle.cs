@@ -69,7 +69,7 @@ public class Objects_Handle : MonoBehaviour
             cows.SetActive(false);
             // GameObject.Find returns only active objects, so a missing or inactive "SackRice"
             // throws here.
-            GameObject.Find("SackRice").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("SackRice").GetComponent<bl_MiniMapItem>().enabled = true;
             Particles[0].SetActive(false);
             Particles[1].SetActive(true);
             Particles[2].SetActive(false);
@@ -88,7 +88,7 @@ public class Objects_Handle : MonoBehaviour
             PlayerPrefs.SetString("Machine", "Spray");
             Fields[2].SetActive(true);
             Fields[2].GetComponent<bl_MiniMapItem>().enabled = true;
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
             Particles[0].SetActive(false);
             Particles[1].SetActive(false);
             Particles[2].SetActive(false);
@@ -128,8 +128,8 @@ public class Objects_Handle : MonoBehaviour
             int index = Mathf.FloorToInt(Time.time / changeInterval);
             index = index % textures.Length;
             rend1.material.mainTexture = textures[2];
-            GameObject.Find("Roll Maker").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
             cows.GetComponent<bl_MiniMapItem>().enabled = false;
             Particles[0].SetActive(false);
             Particles[1].SetActive(false);
@@ -141,14 +141,14 @@ public class Objects_Handle : MonoBehaviour
         {
             Objectives[5].SetActive(true);
             Objectives[0].SetActive(false);
-            GameObject.Find("Troly").gameObject.transform.Find("Roll").gameObject.SetActive(true);
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
-            GameObject.Find("Troly").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Troly").transform.Find("Roll").gameObject.SetActive(true);
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("Troly").GetComponent<bl_MiniMapItem>().enabled = true;
             Particles[0].SetActive(false);
             Particles[1].SetActive(false);
             Particles[2].SetActive(false);
             Particles[3].SetActive(true);
-            GameObject.Find("HarvesterFInal").gameObject.SetActive(false);
+            GameObject.Find("HarvesterFInal").SetActive(false);
             
             print("Troly go to Market");
         }
@@ -210,8 +210,8 @@ public class Objects_Handle : MonoBehaviour
             Particles[2].SetActive(false);
             cows.GetComponent<bl_MiniMapItem>().HideItem();
             RiceSack.GetComponent<bl_MiniMapItem>().HideItem();
-            GameObject.Find("Roll Maker").gameObject.GetComponent<bl_MiniMapItem>().HideItem();
-            GameObject.Find("HarvesterFInal").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().HideItem();
+            GameObject.Find("HarvesterFInal").GetComponent<bl_MiniMapItem>().enabled = true;
             print("Harvest Enabled");
         }
         if (Obj.gameObject.tag == "Troly")
@@ -221,9 +221,9 @@ public class Objects_Handle : MonoBehaviour
             GameObject.Find("Troly").GetComponent<ConfigurableJoint>().connectedBody = FindObjectOfType<RCC_CarControllerV3>().GetComponent<Rigidbody>();
             Particles[3].SetActive(false);
             // A minimap size of 0 hides the marker but keeps the item enabled.
-            GameObject.Find("Troly").gameObject.GetComponent<bl_MiniMapItem>().Size = 0;
-            GameObject.Find("Fields").gameObject.transform.Find("Market").gameObject.SetActive(true);
-            GameObject.Find("Fields").gameObject.transform.Find("Market").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Troly").GetComponent<bl_MiniMapItem>().Size = 0;
+            GameObject.Find("Fields").transform.Find("Market").gameObject.SetActive(true);
+            GameObject.Find("Fields").transform.Find("Market").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
         }
     }
 

@@ -104,10 +104,10 @@ public class RiceObjectHandle : MonoBehaviour
             frame = frame % textures.Length;
             rend1.material.mainTexture = textures[0];
 
-            GameObject.Find("SackRice").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("SackRice").GetComponent<bl_MiniMapItem>().enabled = true;
             GameObject.Find("SackRice").GetComponent<BoxCollider>().enabled = true;
 
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
             GameObject.Find("CowPulling (1)").GetComponent<BoxCollider>().enabled = false;
 
             Particles[0].SetActive(false);
@@ -121,7 +121,7 @@ public class RiceObjectHandle : MonoBehaviour
         if (PlayerPrefs.GetString("FieldRice") == "SeedRice")
         {
 
-            GameObject.Find("SackRice").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("SackRice").GetComponent<bl_MiniMapItem>().enabled = false;
             Objectives[2].SetActive(true);
             Objectives[0].SetActive(false);
 
@@ -158,7 +158,7 @@ public class RiceObjectHandle : MonoBehaviour
 
             PlayerPrefs.SetString("MachineRice", "HarvestRice");
 
-            GameObject.Find("SackRice").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("SackRice").GetComponent<bl_MiniMapItem>().enabled = false;
 
             Fields[3].SetActive(true);
             Fields[3].GetComponent<bl_MiniMapItem>().enabled = true;
@@ -196,9 +196,9 @@ public class RiceObjectHandle : MonoBehaviour
             frame = frame % textures.Length;
             rend1.material.mainTexture = textures[2];
 
-            GameObject.Find("Roll Maker").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().enabled = true;
 
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
 
             Particles[0].SetActive(false);
             Particles[1].SetActive(false);
@@ -223,14 +223,14 @@ public class RiceObjectHandle : MonoBehaviour
 
 
 
-            GameObject.Find("Troly").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Troly").GetComponent<bl_MiniMapItem>().enabled = true;
 
-            GameObject.Find("CowPulling (1)").gameObject.GetComponent<bl_MiniMapItem>().enabled = false;
+            GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
             GameObject.Find("CowPulling (1)").GetComponent<BoxCollider>().enabled = false;
 
             // The troly is shown already carrying the roll, since this stage begins after the roll
             // is made.
-            GameObject.Find("Troly").gameObject.transform.Find("Roll").gameObject.SetActive(true);
+            GameObject.Find("Troly").transform.Find("Roll").gameObject.SetActive(true);
 
             Particles[0].SetActive(false);
             Particles[1].SetActive(false);
@@ -317,9 +317,9 @@ public class RiceObjectHandle : MonoBehaviour
 
 
             // A Size of 0 hides the map marker without disabling the component.
-            GameObject.Find("Roll Maker").gameObject.GetComponent<bl_MiniMapItem>().Size = 0f;
+            GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().Size = 0f;
 
-            GameObject.Find("HarvesterFInal").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("HarvesterFInal").GetComponent<bl_MiniMapItem>().enabled = true;
         }
 
         if (Obj.gameObject.tag == "Troly")
@@ -330,9 +330,9 @@ public class RiceObjectHandle : MonoBehaviour
 
 
 
-            GameObject.Find("Troly").gameObject.GetComponent<bl_MiniMapItem>().Size = 0f;
-            GameObject.Find("Fields").gameObject.transform.Find("Market").gameObject.SetActive(true);
-            GameObject.Find("Fields").gameObject.transform.Find("Market").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
+            GameObject.Find("Troly").GetComponent<bl_MiniMapItem>().Size = 0f;
+            GameObject.Find("Fields").transform.Find("Market").gameObject.SetActive(true);
+            GameObject.Find("Fields").transform.Find("Market").gameObject.GetComponent<bl_MiniMapItem>().enabled = true;
         }
 
 

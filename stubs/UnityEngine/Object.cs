@@ -57,7 +57,6 @@ namespace UnityEngine
             Runtime.roots.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
