@@ -60,10 +60,6 @@ public class Objects_Handle : MonoBehaviour
         {
             Objectives[1].SetActive(true);
             Objectives[0].SetActive(false);
-            // The index is worked out but never read. The texture is always picked by a fixed
-            // slot, and with an empty textures array the modulo divides by zero.
-            int index = Mathf.FloorToInt(Time.time / changeInterval);
-            index = index % textures.Length;
             rend1.material.mainTexture = textures[0];
             cows.GetComponent<bl_MiniMapItem>().enabled = false;
             cows.SetActive(false);
@@ -82,8 +78,6 @@ public class Objects_Handle : MonoBehaviour
             Objectives[2].SetActive(true);
             Objectives[0].SetActive(false);
             cows.GetComponent<bl_MiniMapItem>().enabled = false;
-            int index = Mathf.FloorToInt(Time.time / changeInterval);
-            index = index % textures.Length;
             rend1.material.mainTexture = textures[1];
             PlayerPrefs.SetString("Machine", "Spray");
             Fields[2].SetActive(true);
@@ -99,8 +93,6 @@ public class Objects_Handle : MonoBehaviour
         {
             Objectives[3].SetActive(true);
             Objectives[0].SetActive(false);
-            int index = Mathf.FloorToInt(Time.time / changeInterval);
-            index = index % textures.Length;
             rend1.material.mainTexture = textures[2];
             PlayerPrefs.SetString("Machine", "Harvest");
             cows.GetComponent<bl_MiniMapItem>().enabled = false;
@@ -116,8 +108,6 @@ public class Objects_Handle : MonoBehaviour
         if (PlayerPrefs.GetString("Field") == "Harvest")
         {
             cows.GetComponent<bl_MiniMapItem>().enabled = false;
-            int index = Mathf.FloorToInt(Time.time / changeInterval);
-            index = index % textures.Length;
             rend1.material.mainTexture = textures[2];
             print("harvest Field is Ready");
         }
@@ -125,8 +115,6 @@ public class Objects_Handle : MonoBehaviour
         {
             Objectives[4].SetActive(true);
             Objectives[0].SetActive(false);
-            int index = Mathf.FloorToInt(Time.time / changeInterval);
-            index = index % textures.Length;
             rend1.material.mainTexture = textures[2];
             GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().enabled = true;
             GameObject.Find("CowPulling (1)").GetComponent<bl_MiniMapItem>().enabled = false;
@@ -266,8 +254,6 @@ public class Objects_Handle : MonoBehaviour
                 // never finished.
                 if (textures.Length == 0)
                     return;
-                 int index = Mathf.FloorToInt(Time.time / changeInterval);
-                index = index % textures.Length;
                 rend1.material.mainTexture = textures[0];
                 PlayerPrefs.SetString("Field", "Wheat");
                 PlayerPrefs.SetString("Obj","false");
@@ -325,10 +311,6 @@ public class Objects_Handle : MonoBehaviour
                 ProgressBar.transform.localScale = new Vector3(0.990315f, 1f, 1f);
                 PlayerPrefs.SetString("Field", "Seed");
                 PlayerPrefs.SetString("Machine", "Spray");
-                // The index is unused here and throws on an empty textures array, because there is
-                // no length guard like the one in Field_1.
-                int index = Mathf.FloorToInt(Time.time / changeInterval);
-                index = index % textures.Length;
                 rend1.material.mainTexture = textures[0];
                 TaskDone.SetActive(true);
                 coinadd++;
@@ -382,8 +364,6 @@ public class Objects_Handle : MonoBehaviour
                 ProgressBar.transform.localScale = new Vector3(0.990315f, 1f, 1f);
                 PlayerPrefs.SetString("Field", "BigSeed");
                 PlayerPrefs.SetString("Machine", "Harvest");
-                int index = Mathf.FloorToInt(Time.time / changeInterval);
-                index = index % textures.Length;
                 rend1.material.mainTexture = textures[1];
                 TaskDone.SetActive(true);
                 coinadd++;
@@ -435,8 +415,6 @@ public class Objects_Handle : MonoBehaviour
                 PlayerPrefs.SetString("FinalRoll", "true");
 
                 PlayerPrefs.SetString("Machine", "false");
-                int index = Mathf.FloorToInt(Time.time / changeInterval);
-                index = index % textures.Length;
                 rend1.material.mainTexture = textures[2];
                 TaskDone.SetActive(true);
                 coinadd++;

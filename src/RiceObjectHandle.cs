@@ -99,9 +99,6 @@ public class RiceObjectHandle : MonoBehaviour
             Objectives[1].SetActive(true);
             Objectives[0].SetActive(false);
 
-            // The frame value is computed but never used; the texture index is fixed per stage.
-            int frame = Mathf.FloorToInt(Time.time / changeInterval);
-            frame = frame % textures.Length;
             rend1.material.mainTexture = textures[0];
 
             GameObject.Find("SackRice").GetComponent<bl_MiniMapItem>().enabled = true;
@@ -127,8 +124,6 @@ public class RiceObjectHandle : MonoBehaviour
 
             cows.SetActive(false);
 
-            int frame = Mathf.FloorToInt(Time.time / changeInterval);
-            frame = frame % textures.Length;
             rend1.material.mainTexture = textures[1];
 
 
@@ -152,8 +147,6 @@ public class RiceObjectHandle : MonoBehaviour
             Objectives[3].SetActive(true);
             Objectives[0].SetActive(false);
 
-            int frame = Mathf.FloorToInt(Time.time / changeInterval);
-            frame = frame % textures.Length;
             rend1.material.mainTexture = textures[2];
 
             PlayerPrefs.SetString("MachineRice", "HarvestRice");
@@ -174,8 +167,6 @@ public class RiceObjectHandle : MonoBehaviour
         // HarvestRice only swaps the texture; it enables no objective or map marker.
         if (PlayerPrefs.GetString("FieldRice") == "HarvestRice")
         {
-            int frame = Mathf.FloorToInt(Time.time / changeInterval);
-            frame = frame % textures.Length;
             rend1.material.mainTexture = textures[2];
 
             print("harvest Field is Ready");
@@ -192,8 +183,6 @@ public class RiceObjectHandle : MonoBehaviour
             GameObject.Find("MobileSingleStickControl").GetComponent<Canvas>().enabled = false;
 
 
-            int frame = Mathf.FloorToInt(Time.time / changeInterval);
-            frame = frame % textures.Length;
             rend1.material.mainTexture = textures[2];
 
             GameObject.Find("Roll Maker").GetComponent<bl_MiniMapItem>().enabled = true;
@@ -389,8 +378,6 @@ public class RiceObjectHandle : MonoBehaviour
 
                 // With no textures the stage ends here, before the stage is saved or cash is paid.
                 if (textures.Length == 0) { return; }
-                int frame = Mathf.FloorToInt(Time.time / changeInterval);
-                frame = frame % textures.Length;
                 rend1.material.mainTexture = textures[0];
 
                 PlayerPrefs.SetString("FieldRice", "Rice");
@@ -471,8 +458,6 @@ public class RiceObjectHandle : MonoBehaviour
 
                 PlayerPrefs.SetString("FieldRice", "SeedRice");
                 PlayerPrefs.SetString("MachineRice", "SprayCar");
-                int frame = Mathf.FloorToInt(Time.time / changeInterval);
-                frame = frame % textures.Length;
                 rend1.material.mainTexture = textures[0];
 
 
@@ -552,8 +537,6 @@ public class RiceObjectHandle : MonoBehaviour
                 PlayerPrefs.SetString("MachineRice", "HarvestRice");
 
 
-                int frame = Mathf.FloorToInt(Time.time / changeInterval);
-                frame = frame % textures.Length;
                 rend1.material.mainTexture = textures[1];
 
                 TaskDone.SetActive(true);
@@ -618,8 +601,6 @@ public class RiceObjectHandle : MonoBehaviour
                 PlayerPrefs.SetString("MachineRice", "false");
 
 
-                int frame = Mathf.FloorToInt(Time.time / changeInterval);
-                frame = frame % textures.Length;
                 rend1.material.mainTexture = textures[2];
 
 
