@@ -195,7 +195,7 @@ public class MainMenuManager : MonoBehaviour {
             _localSelectionNumber++;
             _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(true);
         }
-        _nextButton.SetActive((_localSelectionNumber >= 1) ? false : true);
+        _nextButton.SetActive(_localSelectionNumber < 1);
         localSelectionStatusCheck();
         localLockStatusCheck();
     }
@@ -206,7 +206,7 @@ public class MainMenuManager : MonoBehaviour {
             _localSelectionNumber--;
             _helicopterContainer.GetChild(_localSelectionNumber).gameObject.SetActive(true);
         }
-        _previousButton.SetActive((_localSelectionNumber <= 0) ? false : true);
+        _previousButton.SetActive(_localSelectionNumber > 0);
         localSelectionStatusCheck();
         localLockStatusCheck();
     }
@@ -221,7 +221,7 @@ public class MainMenuManager : MonoBehaviour {
             // displayLevels hides the previous page's levels before it shows this page's.
             _levelSelectionBackground.sprite = _levelsBackgroundSprite[_locallevelSelectionNumber];
         }
-        _levelSelectionNext.SetActive((_locallevelSelectionNumber >= 3) ? false : true);
+        _levelSelectionNext.SetActive(_locallevelSelectionNumber < 3);
         localLevelSelectionStatusCheck();
     }
     public void OnPreviousLevelSelection () {
@@ -231,13 +231,13 @@ public class MainMenuManager : MonoBehaviour {
             _locallevelSelectionNumber--;
             _levelSelectionBackground.sprite = _levelsBackgroundSprite[_locallevelSelectionNumber];
         }
-        _levelSelectionBack.SetActive((_locallevelSelectionNumber <= 0) ? false : true);
+        _levelSelectionBack.SetActive(_locallevelSelectionNumber > 0);
         localLevelSelectionStatusCheck();
     }
     void localLevelSelectionStatusCheck () {
         displayLevels();
-        _levelSelectionBack.SetActive((_locallevelSelectionNumber == 0) ? false : true);
-        _levelSelectionNext.SetActive((_locallevelSelectionNumber == 3) ? false : true);
+        _levelSelectionBack.SetActive(_locallevelSelectionNumber != 0);
+        _levelSelectionNext.SetActive(_locallevelSelectionNumber != 3);
     }
     void displayLevels () {
         hideLevels();
@@ -304,8 +304,8 @@ public class MainMenuManager : MonoBehaviour {
         AdmobManager.Instance.ShowAdMobInterstitial();
     }
     void localSelectionStatusCheck() {
-        _previousButton.SetActive((_localSelectionNumber == 0) ? false : true);
-        _nextButton.SetActive((_localSelectionNumber == 1) ? false : true);
+        _previousButton.SetActive(_localSelectionNumber != 0);
+        _nextButton.SetActive(_localSelectionNumber != 1);
     }
     void getLockedLevels() {
         // The loop body is empty, so this reads the unlocked count and has no other effect.
