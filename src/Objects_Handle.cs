@@ -381,10 +381,8 @@ public class Objects_Handle : MonoBehaviour
             }
 
             // Logged once, on the stay that completes the stage (the first coinadd).
-            Dictionary<string, object> param = null;
-            
-                param = new Dictionary<string, object>();
-                param.Add(AppEventParameterName.Description, "Task Complete' User Done the task in Given Time");
+            Dictionary<string, object> param = new Dictionary<string, object>();
+            param.Add(AppEventParameterName.Description, "Task Complete' User Done the task in Given Time");
           
             if (coinadd == 1)
                 FB.LogAppEvent("fb_mobile_level_achieved", null, param);
@@ -429,9 +427,7 @@ public class Objects_Handle : MonoBehaviour
                 timebar.SetActive(false);
             }
 
-            Dictionary<string, object> param = null;
-
-            param = new Dictionary<string, object>();
+            Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add(AppEventParameterName.Description, "Task Complete' User Done the task in Given Time");
 
             if (coinadd == 1)
